@@ -126,6 +126,39 @@ public static class SearchTools
 		 return resultList;
 	 }
 
+	/// <summary>
+	/// Builds the results page: HttpSearchPage, the hit count, then per hit a link to the saved
+	/// page (href = item name, as search.tmp sits in the same folder) titled by System.Title,
+	/// followed by the highlighted excerpts of that page; closes the body and html left open.
+	/// </summary>
+	public static string GenHtmlForQueryResult(string folder, string userQuery, FSharpList<FSharpList<Tuple<string, string>>> results)
+	{
+		// Each word is matched literally, as the index did; "|" lets every word be highlighted.
+		FSharpList<string> words = ListModule.OfArray((userQuery ?? "").Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+		string pattern = string.Join("|", ListModule.Map(Microsoft.FSharp.Core.FSharpFunc<string, string>.FromConverter(Regex.Escape), words));
+		StringBuilder html = new StringBuilder(Resoures.CommonDefs.HttpSearchPage);
+		html.Append(string.Format(Resoures.CommonDefs.HttpSearchPageCountFotmat, ListModule.Length(results)));
+		foreach (FSharpList<Tuple<string, string>> hit in results)
+		{
+			string name = FieldOf(hit, "System.ItemName");
+			string title = FieldOf(hit, "System.Title");
+			string file = System.IO.Path.Combine(folder, name);
+			string excerpts = (pattern.Length > 0 && name.Length > 0 && System.IO.File.Exists(file))
+				? GetQueryContents(System.IO.File.ReadAllText(file), pattern) : "";
+			html.Append("\r\n<p><a href=\"" + System.Net.WebUtility.HtmlEncode(name) + "\">"
+				+ System.Net.WebUtility.HtmlEncode(title.Length > 0 ? title : name) + "</a><br>" + excerpts + "</p>");
+		}
+		html.Append("\r\n</body></html>");
+		return html.ToString();
+
+		// The value of a column in a hit, "" when the column is absent.
+		string FieldOf(FSharpList<Tuple<string, string>> row, string column)
+		{
+			var field = ListModule.TryFind(Microsoft.FSharp.Core.FSharpFunc<Tuple<string, string>, bool>.FromConverter(t => t.Item1 == column), row);
+			return (Microsoft.FSharp.Core.FSharpOption<Tuple<string, string>>.get_IsSome(field) && field.Value.Item2 != null) ? field.Value.Item2 : "";
+		}
+	}
+
 	private static string EscapeSqlLiteral(string value)
 	{
 		return (value ?? "").Replace("'", "''");

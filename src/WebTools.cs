@@ -8,6 +8,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml.Linq;
 
+namespace UrlDownLoader
+{
 public static partial class WebTools
 {
 	internal partial class fy : FSharpFunc<Exception, FSharpAsync<Unit>> 
@@ -577,4 +579,70 @@ public static partial class WebTools
 
 		}
 	}
+
+	/// <summary>
+	/// The fields of fy, as gg has them.
+	/// </summary>
+	[Serializable]
+	internal partial class fy
+	{
+		public WebTools.StatusStripValues statusStripValues;
+		internal fy(WebTools.StatusStripValues statusStripValues)
+		{
+			this.statusStripValues = statusStripValues;
+
+		}
+	}
+
+	/// <summary>
+	/// The body of the try/with in ga, in the shape of gf: the cancel handler gj is registered
+	/// first and the work of gm is bound to it.
+	/// </summary>
+	internal class fx : FSharpFunc<Unit, FSharpAsync<Unit>> 
+	{
+		public WebTools.StatusStripValues statusStripValues;
+		public CancellationTokenSource cancelltionSource;
+		public TreeView treeView;
+		public XElement additionalLinks;
+		public string folder;
+		public int depthTocLevel;
+		public int limitChildItems;
+		public string url;
+		public string lang;
+		public bool autoReplaceUrls;
+		public HashSet<string> hsFilesInFolder;
+		public HashSet<string> hsFilesInSubfolder;
+		internal fx(WebTools.StatusStripValues statusStripValues, CancellationTokenSource cancelltionSource, TreeView treeView, XElement additionalLinks, string folder, int depthTocLevel, int limitChildItems, string url, string lang, bool autoReplaceUrls, HashSet<string> hsFilesInFolder, HashSet<string> hsFilesInSubfolder)
+		{
+			this.statusStripValues = statusStripValues;
+			this.cancelltionSource = cancelltionSource;
+			this.treeView = treeView;
+			this.additionalLinks = additionalLinks;
+			this.folder = folder;
+			this.depthTocLevel = depthTocLevel;
+			this.limitChildItems = limitChildItems;
+			this.url = url;
+			this.lang = lang;
+			this.autoReplaceUrls = autoReplaceUrls;
+			this.hsFilesInFolder = hsFilesInFolder;
+			this.hsFilesInSubfolder = hsFilesInSubfolder;
+
+		}
+		public override FSharpAsync<Unit> Invoke(Unit unitVar)
+		{
+			return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind<IDisposable, Unit>(FSharpAsync.OnCancel(new WebTools.gj(statusStripValues)), new WebTools.gm(statusStripValues, cancelltionSource, treeView, additionalLinks, folder, depthTocLevel, limitChildItems, url, lang, autoReplaceUrls, hsFilesInFolder, hsFilesInSubfolder));
+		}
+	}
+
+	internal partial class gm
+	{
+		/// <summary>
+		/// As ge over gd: Using disposes the OnCancel registration when gl's workflow ends.
+		/// </summary>
+		public override FSharpAsync<Unit> Invoke(IDisposable cancelRegistration)
+		{
+			return ExtraTopLevelOperators.DefaultAsyncBuilder.Using<IDisposable, Unit>(cancelRegistration, new WebTools.gl(statusStripValues, cancelltionSource, treeView, additionalLinks, folder, depthTocLevel, limitChildItems, url, lang, autoReplaceUrls, hsFilesInFolder, hsFilesInSubfolder));
+		}
+	}
+}
 }

@@ -8,6 +8,8 @@ using System.Threading;
 using System.Text.RegularExpressions;
 using System.IO;
 using System.Xml.Linq;
+using System.Runtime.Serialization;
+using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 
 namespace UrlDownLoader
@@ -15,7 +17,7 @@ namespace UrlDownLoader
   /// <summary>
   /// Holds the main window type; the class itself has no members of its own.
   /// </summary>
-  public static class MainForm
+  public static partial class MainForm
   {
     public partial class w : System.Windows.Forms.Form
     {
@@ -66,7 +68,7 @@ namespace UrlDownLoader
       /// Progress state shared with the WebTools operations. The timer reads it on the UI thread to
       /// refresh the status bar.
       /// </summary>
-      public WebTools.StatusStripValues statusStripValues;
+      public WebTools.StatusStripValues statusStripValues = new WebTools.StatusStripValues();
 
       /// <summary>
       /// Non-null only while an operation is running. Every start method checks it, and the timer
@@ -98,9 +100,9 @@ namespace UrlDownLoader
       /// </summary>
       internal int lastXmlFiles;
 
-      internal HashSet<string> hsFilesInFolder;
+      internal HashSet<string> hsFilesInFolder = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
-      internal HashSet<string> hsFilesInSubfolder;
+      internal HashSet<string> hsFilesInSubfolder = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
       public XElement additionalLinks;
 
@@ -182,7 +184,7 @@ namespace UrlDownLoader
 
         if (lstErr.Length > 1)
         {
-          var errFrm = new ErrorsForm.dt(lstErr);
+          var errFrm = new ErrorsForm.ErrorsDialog(lstErr);
           DialogResult res1 = errFrm.ShowDialog(this);
         }
         else
@@ -214,6 +216,53 @@ namespace UrlDownLoader
         }
         else
         { };
+      }
+
+      /// <summary>
+      /// Shows the folder dialog. On OK the path goes into txtFolder and into the settings, which
+      /// are saved, and the result is true.
+      /// </summary>
+      public bool SelectFolder()
+      {
+        if (folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
+        {
+          txtFolder.Text = folderBrowserDialog.SelectedPath;
+
+          var settings = new Properties.Settings();
+          settings.LastPathConfig = folderBrowserDialog.SelectedPath;
+          settings.Save();
+
+          return true;
+        }
+        else
+          return false;
+      }
+
+      /// <summary>
+      /// Reads siteInfo.xml through SiteInfo's DataContract.
+      /// </summary>
+      public SiteInfo getObjFromFileSiteInfo(string path)
+      {
+        using (var stream = File.OpenRead(path))
+          return (SiteInfo)new DataContractSerializer(typeof(SiteInfo)).ReadObject(stream);
+      }
+
+      /// <summary>
+      /// Writes the URL and the language into siteInfo.xml through SiteInfo's DataContract; false
+      /// when the file can't be written.
+      /// </summary>
+      public bool SaveAsFileSiteInfo(string url, string lang, string path)
+      {
+        try
+        {
+          using (var stream = File.Create(path))
+            new DataContractSerializer(typeof(SiteInfo)).WriteObject(stream, new SiteInfo(FSharpOption<string>.Some(url), FSharpOption<string>.Some(lang)));
+          return true;
+        }
+        catch (Exception)
+        {
+          return false;
+        };
       }
 
       /// <summary>
@@ -323,10 +372,10 @@ namespace UrlDownLoader
                 };
 
                 // An empty depth field is passed as 0. A non-numeric value throws from int.Parse.
-                WebTools.BrowseAll(statusStripValues, cancelltionSource,
-                  treeView, additionalLinks, currentFolder,
+                WebTools.BrowseAll(treeView, statusStripValues, cancelltionSource,
+                  chkAutoReplaceUrls.Checked, additionalLinks, currentLang,
                   string.IsNullOrEmpty(txtDepthTocLevel.Text) ? 0 : (int.Parse(txtDepthTocLevel.Text)),
-                  0, currentUrl, currentLang, chkAutoReplaceUrls.Checked, hsFilesInFolder, hsFilesInSubfolder);
+                  0, currentFolder, currentUrl);
               }
               else
               { };
@@ -448,6 +497,60 @@ namespace UrlDownLoader
       }
 
       /// <summary>
+      /// Downloads the page of the selected node again and rebuilds the contents tree from the
+      /// saved start page. With no node selected nothing happens.
+      /// </summary>
+      public void UpdateNode()
+      {
+        if ((!string.IsNullOrEmpty(txtFolder.Text)) && (!string.IsNullOrEmpty(txtUrl.Text)) && (treeView.SelectedNode != null))
+        {
+          if (cancelltionSource != null)
+          {
+            nextOperation = WebTools.Operation.None;
+            TerminateOperation();
+          }
+          else
+          {
+            if (!frmTimer.Enabled)
+            {
+              statusStripValues.Reset();
+
+              frmTimer.Start();
+
+              terminateOperationToolStripMenuItem.Enabled = true;
+              downloadAllToolStripMenuItem.Enabled = false;
+
+              refreshTOCToolStripMenuItem.Enabled = false;
+
+              relplaceAllLinksToolStripMenuItem.Enabled = false;
+              updateNodeToolStripMenuItem.Enabled = false;
+
+              btnBrowse.Enabled = false;
+
+              runningOperation = WebTools.Operation.AddChildNodes;
+              nextOperation = WebTools.Operation.None;
+
+              cancelltionSource = new CancellationTokenSource();
+              currentFolder = txtFolder.Text;
+              currentUrl = txtUrl.Text;
+              currentLang = (string)cobLang.SelectedItem;
+
+              var nodeUrl = (string)treeView.SelectedNode.Tag;
+              treeView.Nodes.Clear();
+
+              WebTools.LoadAllChildNodes(statusStripValues, cancelltionSource,
+                treeView, additionalLinks, currentFolder, Path.Combine(currentFolder, WebTools.GetLocalFileForUrl(currentUrl)),
+                0, 0, nodeUrl, currentLang, chkAutoReplaceUrls.Checked, hsFilesInFolder, hsFilesInSubfolder);
+            }
+            else
+            { };
+          };
+        }
+        else
+        { };
+      }
+
+      /// <summary>
       /// Rewrites links in the saved pages to point at local copies, using the file names collected
       /// in hsFilesInFolder.
       /// </summary>
@@ -487,7 +590,7 @@ namespace UrlDownLoader
               currentLang = (string)cobLang.SelectedItem;
 
               WebTools.ReplaceAll(statusStripValues, cancelltionSource,
-                additionalLinks, currentFolder, currentUrl, hsFilesInFolder);
+                currentFolder, currentUrl, hsFilesInFolder);
             }
             else
             { };
@@ -762,7 +865,7 @@ namespace UrlDownLoader
 
       private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
       {
-        var aboutFrm = new AboutBox.eb();
+        var aboutFrm = new AboutBox.AboutDialog();
         DialogResult res1 = aboutFrm.ShowDialog(this);
       }
 
