@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.Resources;
+using System.Text;
+using Microsoft.FSharp.Collections;
 
 public static class ErrorsForm
 {
@@ -16,6 +18,24 @@ public static class ErrorsForm
 		internal System.ComponentModel.Container components;
 		internal System.Windows.Forms.TextBox txtErrors;
 		internal System.Windows.Forms.Button btnClose;
+
+		/// <summary>
+		/// Shows every error on its own line as "key -> text", in the order of the list.
+		/// </summary>
+		public ErrorsDialog(FSharpList<Tuple<string, string>> lstErr)
+		{
+			InitializeComponent();
+
+			var sb = new StringBuilder();
+			foreach (var err in lstErr)
+			{
+				if (sb.Length > 0)
+					sb.Append(Environment.NewLine);
+				sb.Append(err.Item1 + " -> " + err.Item2);
+			}
+			this.txtErrors.Text = sb.ToString();
+			this.txtErrors.Select(0, 0);
+		}
 
 		/// <summary>
 		/// Disposes the designer container only on explicit disposal, then lets the base form

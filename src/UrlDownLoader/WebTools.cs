@@ -380,7 +380,9 @@ namespace UrlDownLoader
                 Uri pageUri;
                 if (!Uri.TryCreate(WebTools.GetUrlForHtmlDoc(html), UriKind.Absolute, out pageUri))
                     continue;
-                HashSet<string> hsUrls = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { pageUri.GetLeftPart(UriPartial.Query) };
+                // Links are told apart by their local names, so that a link already rewritten to
+                // a saved copy counts as the page it names.
+                HashSet<string> hsNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { Path.GetFileName(page.Item2) };
                 List<TreeNode> children = new List<TreeNode>();
                 foreach (Match link in Regex.Matches(html, @"<a\s[^>]*?href\s*=\s*[""']([^""'#]*)[^>]*>(.*?)</a>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
                 {
@@ -389,7 +391,7 @@ namespace UrlDownLoader
                     Uri linkUri;
                     if (Uri.TryCreate(pageUri, WebUtility.HtmlDecode(link.Groups[1].Value), out linkUri)
                         && Uri.Compare(linkUri, pageUri, UriComponents.SchemeAndServer, UriFormat.Unescaped, StringComparison.OrdinalIgnoreCase) == 0
-                        && hsUrls.Add(linkUri.GetLeftPart(UriPartial.Query)))
+                        && hsNames.Add(WebTools.GetLocalFileForUrl(linkUri.AbsoluteUri)))
                     {
                         string linkUrl = linkUri.GetLeftPart(UriPartial.Query);
                         children.Add(new TreeNode(WebUtility.HtmlDecode(Regex.Replace(link.Groups[2].Value, "<[^>]*>", string.Empty)).Trim())
