@@ -50,6 +50,12 @@ namespace UrlDownLoader.Tests
       using (var main = Browsed(site))
       {
         main.treeView.SelectedNode = main.treeView.Nodes[0];
+        // With the links rewritten, the node of a.htm still stands for a.html.
+        main.ReplaceAllLinks();
+        Assert.True(TestSite.PumpUntil(() => TestSite.Idle(main)));
+        main.LoadTOCAll();
+        Assert.True(TestSite.PumpUntil(() => TestSite.Idle(main)));
+        Assert.Equal(site.Root + "a.html", main.treeView.Nodes[0].Tag);
         site.Pages["a.html"] = TestSite.Page("A", "Changed <a href=\"b.html\">Page B</a>");
         main.treeView.SelectedNode = null;
         main.UpdateNode();
@@ -62,6 +68,7 @@ namespace UrlDownLoader.Tests
         Assert.Contains("Changed", site.Saved("a.htm"));
         Assert.Equal(new[] { "Page A", "Page B", "Missing" }, main.treeView.Nodes.Cast<TreeNode>().Select(n => n.Text));
         Assert.Equal("Page B", main.treeView.Nodes[0].Nodes.Cast<TreeNode>().Single().Text);
+        Assert.Empty(site.Dialogs);
       }
     }
 

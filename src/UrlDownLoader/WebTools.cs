@@ -394,6 +394,11 @@ namespace UrlDownLoader
                         && hsNames.Add(WebTools.GetLocalFileForUrl(linkUri.AbsoluteUri)))
                     {
                         string linkUrl = linkUri.GetLeftPart(UriPartial.Query);
+                        // A link rewritten to a saved copy stands for the URL that the copy records.
+                        string linkFile = Path.Combine(folder, WebTools.GetLocalFileForUrl(linkUrl));
+                        string recordedUrl = File.Exists(linkFile) ? WebTools.GetUrlForHtmlDoc(File.ReadLines(linkFile).FirstOrDefault()) : string.Empty;
+                        if (recordedUrl.Length > 0)
+                            linkUrl = recordedUrl;
                         children.Add(new TreeNode(WebUtility.HtmlDecode(Regex.Replace(link.Groups[2].Value, "<[^>]*>", string.Empty)).Trim())
                             { Tag = linkUrl, Name = Regex.Replace(linkUrl, ".asp[x]{0,1}", string.Empty) });
                     }
