@@ -106,6 +106,22 @@ namespace UrlDownLoader.Tests
     }
 
     [Fact]
+    public void BrowseDuringDownloadAllCancelsItAndBrowsesAgain()
+    {
+      using (var site = new TestSite { DelayMs = 300 })
+      using (var main = site.Window())
+      {
+        main.DownloadAll();
+        TestSite.PumpUntil(() => false, 1);
+        main.Browse();
+        Assert.True(TestSite.PumpUntil(() => TestSite.Idle(main) && main.treeView.Nodes.Count == 3));
+        Assert.Equal(WebTools.Operation.Tags.BrowseAll, main.runningOperation.Tag);
+        Thread.Sleep(1000);
+        Assert.False(File.Exists(Path.Combine(site.Folder, "d.htm")));
+      }
+    }
+
+    [Fact]
     public void LoadTocCompletesWithTheErrorEntryOrWhenCancelled()
     {
       using (var site = new TestSite { DelayMs = 500 })
