@@ -23,8 +23,10 @@ namespace UrlDownLoader.Tests
       using (var site = new TestSite())
       using (var main = site.Window())
       {
+        main.cobLang.SelectedItem = "ru-ru";
         main.Browse();
         Assert.True(TestSite.PumpUntil(() => TestSite.Idle(main) && site.Saved("start.htm").Contains("start.htm#top")));
+        Assert.Equal(new[] { "start.html ru-ru", "start.html ru-ru" }, site.Requests);
         Assert.True(File.Exists(Path.Combine(site.Folder, "index.htm")));
         Assert.False(Directory.Exists(Path.Combine(site.Folder, "Subfolder")));
         Assert.Equal(new[] { "Page A", "Page B", "Missing" }, Texts(main.treeView.Nodes));
@@ -42,7 +44,7 @@ namespace UrlDownLoader.Tests
       using (var main = site.Window())
       {
         var status = new WebTools.StatusStripValues();
-        WebTools.BrowseAll(main.treeView, status, new CancellationTokenSource(), true, null, "en-us", 2, 0, site.Folder, site.Root + "start.html");
+        WebTools.BrowseAll(main.treeView, status, new CancellationTokenSource(), true, null, "en-us", 2, 0, site.Folder, site.Root + "start.html", main.hsFilesInFolder, main.hsFilesInSubfolder);
         Assert.True(TestSite.PumpUntil(() => status.OperationCompleted && site.Saved("a.htm").Contains("href=\"c.htm\"")));
         Assert.Equal(new[] { "a.htm", "b.htm", "c.htm", "index.htm", "start.htm" }, Directory.GetFiles(site.Folder).Select(Path.GetFileName).OrderBy(f => f));
         Assert.Contains("href=\"start.htm\"", site.Saved("a.htm"));
@@ -51,6 +53,7 @@ namespace UrlDownLoader.Tests
         Assert.Equal(new[] { "Page D" }, Texts(main.treeView.Nodes[0].Nodes[0].Nodes));
         Assert.Empty(main.treeView.Nodes[2].Nodes);
         Assert.Empty(status.ListErrors);
+        Assert.All(site.Requests, request => Assert.EndsWith(" en-us", request));
       }
     }
 
@@ -83,12 +86,15 @@ namespace UrlDownLoader.Tests
       using (var site = new TestSite())
       using (var main = site.Window())
       {
-        WebTools.DownloadFile(site.Root + "start.html", Path.Combine(site.Folder, "start.htm"), null);
-        WebTools.DownloadFile(site.Root + "b.html", Path.Combine(site.Folder, "b.htm"), null);
+        main.Browse();
+        Assert.True(TestSite.PumpUntil(() => TestSite.Idle(main)));
+        main.treeView.SelectedNode = main.treeView.Nodes[0];
         main.ReplaceAllLinks();
         Assert.True(TestSite.PumpUntil(() => TestSite.Idle(main)));
-        Assert.Contains("href=\"b.htm\"", site.Saved("start.htm"));
-        Assert.Contains("href=\"a.html\"", site.Saved("start.htm"));
+        Assert.Contains("href=\"a.htm\"", site.Saved("start.htm"));
+        Assert.Contains("href=\"start.htm\"", site.Saved("a.htm"));
+        Assert.Contains("href=\"" + site.Root + "b.html\"", site.Saved("start.htm"));
+        Assert.Contains("href=\"missing.html\"", site.Saved("start.htm"));
         Assert.Contains("href=\"http://example.invalid/x.html\"", site.Saved("start.htm"));
       }
     }

@@ -375,7 +375,7 @@ namespace UrlDownLoader
                 WebTools.BrowseAll(treeView, statusStripValues, cancelltionSource,
                   chkAutoReplaceUrls.Checked, additionalLinks, currentLang,
                   string.IsNullOrEmpty(txtDepthTocLevel.Text) ? 0 : (int.Parse(txtDepthTocLevel.Text)),
-                  0, currentFolder, currentUrl);
+                  0, currentFolder, currentUrl, hsFilesInFolder, hsFilesInSubfolder);
               }
               else
               { };

@@ -34,17 +34,13 @@ namespace UrlDownLoader
             int depthTocLevel,
             int limitChildItems,
             string folder,
-            string url
+            string url,
+            // Множество пройденных файлов (чистые файлы без прехода на новый уровень)
+            HashSet<string> hsFilesInFolder,
+            // Файлы скачанные в подкаталогах
+            HashSet<string> hsFilesInSubfolder
             )
         {
-			// Names are compared with OrdinalIgnoreCase, so files whose names differ only in
-			// letter case count as one entry.
-			HashSet<string> 
-            // Множество пройденных файлов (чистые файлы без прехода на новый уровень)
-            hsFilesInFolder = new HashSet<string>(StringComparer.OrdinalIgnoreCase),
-            // Файлы скачанные в подкаталогах
-            hsFilesInSubfolder = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-
             // Every failure is caught and added to ListErrors, and the status strip is still
             // marked completed at the end. The method is async void, so nothing reaches the
             // caller.
@@ -74,7 +70,7 @@ namespace UrlDownLoader
                     statusStripValues.StatusLabelValue = ModuleResoures.GetAppResourceString("StatusBrowse") + " " + folder;
                     // Adds one to depthTocLevel before passing it on. For example, a setting of 2
                     // goes in as 3, because the start page is level 0.
-                    await WebTools.CollectFilesAndNodes(treeView, folder, url, string.Empty, 0,
+                    await WebTools.CollectFilesAndNodes(treeView, folder, url, lang, string.Empty, 0,
                         hsFilesInFolder, hsFilesInSubfolder, depthTocLevel + 1, limitChildItems);
                     // ---------------- Main async operation ---------------
                     statusStripValues.OperationCompleted = true;
@@ -321,9 +317,10 @@ namespace UrlDownLoader
 		/// Collects the tree as AddChildNodes does, downloading the pages on its way: the page at
 		/// level 0 into folder, deeper pages into folder/Subfolder. A name already in either set,
 		/// or already saved in folder, is not downloaded again, and its page is gone into once.
-		/// parent is the Name of the node to add under, empty for the top of the tree.
+		/// parent is the Name of the node to add under, empty for the top of the tree. Every page
+		/// is asked for in lang.
 		/// </summary>
-        public static async Task CollectFilesAndNodes(TreeView treeView, string folder, string url, string parent, int level,
+        public static async Task CollectFilesAndNodes(TreeView treeView, string folder, string url, string lang, string parent, int level,
             HashSet<string> hsFilesInFolder, HashSet<string> hsFilesInSubfolder, int depthTocLevel, int limitChildItems)
         {
             string name = WebTools.GetLocalFileForUrl(url);
@@ -337,7 +334,7 @@ namespace UrlDownLoader
                 string downloadTo = (level == 0) ? file : Path.Combine(folder, "Subfolder", name);
                 try
                 {
-                    await System.Threading.Tasks.Task.Run(() => WebTools.DownloadFile(url, downloadTo, null));
+                    await System.Threading.Tasks.Task.Run(() => WebTools.DownloadFile(url, downloadTo, lang));
                 }
                 catch (Exception)
                 {
@@ -355,7 +352,7 @@ namespace UrlDownLoader
             WebTools.AddChildNodes(null, CancellationToken.None, treeView, parentNode, null, folder, level + 1, limitChildItems, level, file);
             if (level + 1 < depthTocLevel)
                 foreach (TreeNode node in nodes.Cast<TreeNode>().Skip(firstNew).ToArray())
-                    await WebTools.CollectFilesAndNodes(treeView, folder, (string)node.Tag, node.Name, level + 1,
+                    await WebTools.CollectFilesAndNodes(treeView, folder, (string)node.Tag, lang, node.Name, level + 1,
                         hsFilesInFolder, hsFilesInSubfolder, depthTocLevel, limitChildItems);
         }
 
