@@ -66,6 +66,7 @@ namespace UrlDownLoader.Tests
         main.Browse();
         Assert.True(TestSite.PumpUntil(() => TestSite.Idle(main)));
         main.cobLang.SelectedItem = "ru-ru";
+        main.txtDepthTocLevel.Text = "1";
         TreeNode pageA = main.treeView.Nodes[0];
         main.treeView.SelectedNode = pageA;
         Assert.Equal(new[] { "Page C", "Home" }, Texts(pageA.Nodes));
@@ -76,6 +77,13 @@ namespace UrlDownLoader.Tests
         // The missing page raises nothing and shows nothing.
         main.treeView.SelectedNode = main.treeView.Nodes[2];
         Assert.Empty(main.treeView.Nodes[2].Nodes);
+        // A depth that is not a number counts as none, for a saved page and one to download.
+        main.txtDepthTocLevel.Text = "x";
+        main.treeView.SelectedNode = pageA.Nodes[1];
+        Assert.Equal(new[] { "Page A", "Page B", "Missing" }, Texts(pageA.Nodes[1].Nodes));
+        main.treeView.SelectedNode = main.treeView.Nodes[1];
+        Assert.Equal(new[] { "Page A" }, Texts(main.treeView.Nodes[1].Nodes));
+        Assert.False(Application.UseWaitCursor);
         Assert.Empty(site.Dialogs);
       }
     }

@@ -172,6 +172,15 @@ namespace UrlDownLoader.Tests
         main.Close();
         var saved = XElement.Load(Path.Combine(site.Folder, "AdditionalLinks.xml"));
         Assert.Equal(site.Root + "d.html", (string)saved.Element("link").Attribute("url"));
+
+        // A folder with no links of its own doesn't take those of the folder browsed before.
+        main = Browsed(site);
+        string other = Path.Combine(site.Folder, "other");
+        main.txtFolder.Text = other;
+        main.Browse();
+        Assert.True(TestSite.PumpUntil(() => TestSite.Idle(main)));
+        main.Close();
+        Assert.False(File.Exists(Path.Combine(other, "AdditionalLinks.xml")));
       }
     }
   }

@@ -345,7 +345,7 @@ namespace UrlDownLoader
                   additionalLinks = XElement.Load(pathFileAdditionalLinks);
                 }
                 else
-                { };
+                { additionalLinks = null; };
 
                 hsFilesInFolder.Clear();
                 hsFilesInSubfolder.Clear();
@@ -371,10 +371,10 @@ namespace UrlDownLoader
                     txtDepthTocLevel.Text = string.Empty;
                 };
 
-                // An empty depth field is passed as 0. A non-numeric value throws from int.Parse.
+                // An empty or non-numeric depth field is passed as 0.
                 WebTools.BrowseAll(treeView, statusStripValues, cancelltionSource,
                   chkAutoReplaceUrls.Checked, additionalLinks, currentLang,
-                  string.IsNullOrEmpty(txtDepthTocLevel.Text) ? 0 : (int.Parse(txtDepthTocLevel.Text)),
+                  int.TryParse(txtDepthTocLevel.Text, out int depth) ? depth : 0,
                   0, currentFolder, currentUrl, hsFilesInFolder, hsFilesInSubfolder);
               }
               else
@@ -729,9 +729,9 @@ namespace UrlDownLoader
               Application.DoEvents();
 
               // The depth limit is measured from this node. For example, a depth of 2 at level 3
-              // gives 5, and an empty field gives 0.
+              // gives 5, and an empty or non-numeric field gives 0.
               WebTools.AddChildNodes(null, tokenSource.Token, treeView, node, additionalLinks, txtFolder.Text,
-                string.IsNullOrEmpty(txtDepthTocLevel.Text) ? 0 : (int.Parse(txtDepthTocLevel.Text) + level),
+                int.TryParse(txtDepthTocLevel.Text, out int depth) ? (depth + level) : 0,
                 0, level, fileHtm);
             }
             else
@@ -770,7 +770,7 @@ namespace UrlDownLoader
                 if (File.Exists(fileLocal))
                 {
                   WebTools.AddChildNodes(null, tokenSource.Token, treeView, node, additionalLinks, txtFolder.Text,
-                    string.IsNullOrEmpty(txtDepthTocLevel.Text) ? 0 : (int.Parse(txtDepthTocLevel.Text) + level),
+                    int.TryParse(txtDepthTocLevel.Text, out int depth) ? (depth + level) : 0,
                     0, level, fileLocal);
 
                   webBrowser.Navigate(fileLocal);
@@ -913,6 +913,9 @@ namespace UrlDownLoader
           // and BrowseAll opens the site start page.
           if (!statusStripValues.OperationTerminated)
           {
+            // Reset before the follow-up, so that an operation it starts keeps its own state.
+            statusStripValues.Reset();
+
             if (runningOperation.Tag == WebTools.Operation.Tags.DownloadAll)
             {
               if (Directory.GetFiles(currentFolder, "*.xml").Length > lastXmlFiles)
@@ -926,7 +929,6 @@ namespace UrlDownLoader
             else
             { };
 
-            statusStripValues.Reset();
             currentFolder = string.Empty;
             currentUrl = string.Empty;
             currentLang = string.Empty;
