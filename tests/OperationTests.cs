@@ -17,7 +17,7 @@ namespace UrlDownLoader.Tests
     static string[] Paths(TreeNodeCollection nodes) =>
       nodes.Cast<TreeNode>().SelectMany(n => new[] { n.FullPath }.Concat(Paths(n.Nodes))).ToArray();
 
-    static MainForm.w Browsed(TestSite site)
+    static MainForm.MainWindow Browsed(TestSite site)
     {
       var main = site.Window();
       main.Browse();

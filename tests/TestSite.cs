@@ -85,10 +85,10 @@ namespace UrlDownLoader.Tests
     /// <summary>
     /// The main window, shown, with its folder and URL set to this site, as the program has it.
     /// </summary>
-    public MainForm.w Window()
+    public MainForm.MainWindow Window()
     {
       SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-      var main = new MainForm.w();
+      var main = new MainForm.MainWindow();
       main.Show();
       main.txtFolder.Text = Folder;
       main.txtUrl.Text = Root + "start.html";
@@ -108,7 +108,7 @@ namespace UrlDownLoader.Tests
       return main;
     }
 
-    public static bool Idle(MainForm.w main) => !main.frmTimer.Enabled && main.cancelltionSource == null;
+    public static bool Idle(MainForm.MainWindow main) => !main.frmTimer.Enabled && main.cancelltionSource == null;
 
     public void Dispose()
     {

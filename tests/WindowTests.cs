@@ -18,7 +18,7 @@ namespace UrlDownLoader.Tests
 
     // Runs the modal call while a timer waits for a window other than the main one, hands it to
     // onForm and closes it.
-    static void CloseModal(MainForm.w main, Action<Form> onForm, Action showModal)
+    static void CloseModal(MainForm.MainWindow main, Action<Form> onForm, Action showModal)
     {
       Form found = null;
       var timer = new Timer { Interval = 100 };
@@ -48,7 +48,7 @@ namespace UrlDownLoader.Tests
     [Fact]
     public void MainWindowStarts()
     {
-      using (var main = new MainForm.w())
+      using (var main = new MainForm.MainWindow())
       {
         main.Show();
         Assert.Equal("UrlDownLoader", main.Text);
@@ -77,7 +77,7 @@ namespace UrlDownLoader.Tests
     [Fact]
     public void SeveralErrorsOpenTheErrorsDialog()
     {
-      using (var main = new MainForm.w())
+      using (var main = new MainForm.MainWindow())
       {
         main.Show();
         string[] lines = null;
@@ -91,7 +91,7 @@ namespace UrlDownLoader.Tests
     [Fact]
     public void OneErrorOpensAMessageBox()
     {
-      using (var main = new MainForm.w())
+      using (var main = new MainForm.MainWindow())
       {
         main.Show();
         Form box = null;

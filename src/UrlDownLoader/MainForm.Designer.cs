@@ -5,7 +5,7 @@ namespace UrlDownLoader
 {
   public static partial class MainForm
   {
-    public partial class w
+    public partial class MainWindow
     {
       #region Windows Form Designer generated code
       /// <summary>
@@ -437,10 +437,10 @@ namespace UrlDownLoader
         this.Controls.Add(this.menuStrip);
         this.MainMenuStrip = this.menuStrip;
         this.MinimumSize = new System.Drawing.Size(480, 320);
-        this.Name = "w";
+        this.Name = "MainWindow";
         this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
         this.Text = "UrlDownLoader";
-        this.Closing += new System.ComponentModel.CancelEventHandler(this.w_Closing);
+        this.Closing += new System.ComponentModel.CancelEventHandler(this.MainWindow_Closing);
         this.menuStrip.ResumeLayout(false);
         this.menuStrip.PerformLayout();
         this.tabControl.ResumeLayout(false);

@@ -19,7 +19,7 @@ namespace UrlDownLoader
   /// </summary>
   public static partial class MainForm
   {
-    public partial class w : System.Windows.Forms.Form
+    public partial class MainWindow : System.Windows.Forms.Form
     {
       internal System.ComponentModel.Container components;
 
@@ -110,7 +110,7 @@ namespace UrlDownLoader
       /// Picks the first language when the designer left none selected, so later casts of
       /// SelectedItem see a value.
       /// </summary>
-      public w()
+      public MainWindow()
       {
         InitializeComponent();
 
@@ -992,7 +992,7 @@ namespace UrlDownLoader
       /// Saves the additional links next to the site so Browse can load them on the next run.
       /// Nothing is written when there is no folder or the element is empty.
       /// </summary>
-      private void w_Closing(object sender, CancelEventArgs e)
+      private void MainWindow_Closing(object sender, CancelEventArgs e)
       {
         if ((!string.IsNullOrEmpty(txtFolder.Text)) && (additionalLinks != null) && (!additionalLinks.IsEmpty))
         {

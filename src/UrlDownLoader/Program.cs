@@ -13,7 +13,7 @@ namespace UrlDownLoader
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new MainForm.w());
+            Application.Run(new MainForm.MainWindow());
             return 0;
         }
     }
