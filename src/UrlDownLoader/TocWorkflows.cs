@@ -581,7 +581,7 @@ public static partial class WebTools
 	}
 
 	/// <summary>
-	/// The fields of fy, as gg has them.
+	/// The fields of fy.
 	/// </summary>
 	[Serializable]
 	internal partial class fy
@@ -595,8 +595,8 @@ public static partial class WebTools
 	}
 
 	/// <summary>
-	/// The body of the try/with in ga, in the shape of gf: the cancel handler gj is registered
-	/// first and the work of gm is bound to it.
+	/// The body of the try/with in ga: the cancel handler gj is registered first and the work
+	/// of gm is bound to it.
 	/// </summary>
 	internal class fx : FSharpFunc<Unit, FSharpAsync<Unit>> 
 	{
