@@ -138,11 +138,9 @@ namespace UrlDownLoader
           treeView.Nodes.Clear();
         };
 
-        var docWeb = webBrowser.Document;
-
         // Document is null until the browser has loaded something, so nothing is reset before the
         // first page.
-        if (docWeb != null)
+        if (webBrowser.Document != null)
         {
           webBrowser.DocumentText = string.Empty;
           if (showMessage)
@@ -159,9 +157,7 @@ namespace UrlDownLoader
 
       public void ClearBrowser()
       {
-        var docWeb = webBrowser.Document;
-
-        if (docWeb != null)
+        if (webBrowser.Document != null)
         {
           webBrowser.DocumentText = string.Empty;
           webBrowser.Document.Write("<HTML><BODY><CENTER>" + Resoures.ModuleResoures.GetAppResourceString("NoAnyLoadedDoc") + "</CENTER></BODY></HTML>");
@@ -185,16 +181,12 @@ namespace UrlDownLoader
         if (lstErr.Length > 1)
         {
           var errFrm = new ErrorsForm.ErrorsDialog(lstErr);
-          DialogResult res1 = errFrm.ShowDialog(this);
+          errFrm.ShowDialog(this);
         }
         else
         {
-          var obj1 = lstErr[0];
-          var s1 = obj1.Item1;
-          var s2 = obj1.Item2;
-
-          DialogResult res1 = MessageBox.Show(this,
-            s1 + " -> " + s2,
+          MessageBox.Show(this,
+            lstErr[0].Item1 + " -> " + lstErr[0].Item2,
             Resoures.ModuleResoures.GetAppResourceString("CaptionError"),
             MessageBoxButtons.OK, MessageBoxIcon.Error);
         };
@@ -278,7 +270,7 @@ namespace UrlDownLoader
 
           if (!Directory.Exists(txtFolder.Text))
           {
-            var dtInf = Directory.CreateDirectory(txtFolder.Text);
+            Directory.CreateDirectory(txtFolder.Text);
           };
 
           if (Directory.Exists(txtFolder.Text))
@@ -286,20 +278,19 @@ namespace UrlDownLoader
             if (File.Exists(file_siteInfo))
             {
               var siteInfo = getObjFromFileSiteInfo(file_siteInfo);
-              int compValue = siteInfo.m_url.CompareTo(txtUrl.Text);
 
               // The language is compared only when the URLs match. A change in either one replaces
               // siteInfo.xml with the current values.
-              if ((compValue != 0) || ((compValue = siteInfo.m_lang.CompareTo((string)cobLang.SelectedItem)) != 0))
+              if ((siteInfo.m_url.CompareTo(txtUrl.Text) != 0) || (siteInfo.m_lang.CompareTo((string)cobLang.SelectedItem) != 0))
               {
                 File.Delete(file_siteInfo);
 
-                bool res = SaveAsFileSiteInfo(txtUrl.Text, (string)cobLang.SelectedItem, file_siteInfo);
+                SaveAsFileSiteInfo(txtUrl.Text, (string)cobLang.SelectedItem, file_siteInfo);
               };
             }
             else
             {
-              bool res = SaveAsFileSiteInfo(txtUrl.Text, (string)cobLang.SelectedItem, file_siteInfo);
+              SaveAsFileSiteInfo(txtUrl.Text, (string)cobLang.SelectedItem, file_siteInfo);
             };
 
             // BrowseAll is queued, not started; frmTimer_Tick calls Browse again after the
@@ -349,7 +340,7 @@ namespace UrlDownLoader
 
                 hsFilesInFolder.Clear();
                 hsFilesInSubfolder.Clear();
-                var files = Directory.GetFiles(currentFolder, "*" + ".htm");
+                var files = Directory.GetFiles(currentFolder, "*.htm");
 
                 // Large sites (more than 1500 saved pages) turn off automatic link replacement and
                 // default the tree depth to 1. Smaller sites turn replacement on and clear the
@@ -360,7 +351,7 @@ namespace UrlDownLoader
                     chkAutoReplaceUrls.Checked = false;
 
                   if (string.IsNullOrEmpty(txtDepthTocLevel.Text))
-                    txtDepthTocLevel.Text = Convert.ToString(1);
+                    txtDepthTocLevel.Text = "1";
                 }
                 else
                 {
@@ -435,7 +426,7 @@ namespace UrlDownLoader
 
               // Snapshot compared in frmTimer_Tick to decide whether the contents tree needs
               // reloading.
-              lastXmlFiles = Directory.GetFiles(currentFolder, "*" + ".xml").Length;
+              lastXmlFiles = Directory.GetFiles(currentFolder, "*.xml").Length;
 
               WebTools.DownloadAll(statusStripValues, cancelltionSource, additionalLinks, currentFolder, currentUrl, currentLang, chkAutoReplaceUrls.Checked, hsFilesInFolder, hsFilesInSubfolder);
             }
@@ -639,7 +630,7 @@ namespace UrlDownLoader
           {
             Application.UseWaitCursor = false;
 
-            DialogResult res1 = MessageBox.Show(this,
+            MessageBox.Show(this,
               ex.ToString(),
               Resoures.ModuleResoures.GetAppResourceString("CaptionError"),
               MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -656,9 +647,7 @@ namespace UrlDownLoader
       /// </summary>
       private void btnSyncWithTOC_Click(object sender, EventArgs e)
       {
-        var docWeb = webBrowser.Document;
-
-        if (docWeb != null)
+        if (webBrowser.Document != null)
         {
           var url = Regex.Replace(WebTools.GetUrlForHtmlDoc(webBrowser.DocumentText), ".asp[x]{0,1}", string.Empty);
 
@@ -694,12 +683,12 @@ namespace UrlDownLoader
 
       private void btnGoForward_Click(object sender, EventArgs e)
       {
-        bool res = webBrowser.GoForward();
+        webBrowser.GoForward();
       }
 
       private void btnGoBack_Click(object sender, EventArgs e)
       {
-        bool res = webBrowser.GoBack();
+        webBrowser.GoBack();
       }
 
       /// <summary>
@@ -785,7 +774,7 @@ namespace UrlDownLoader
               {
                 Application.UseWaitCursor = false;
 
-                DialogResult res1 = MessageBox.Show(this,
+                MessageBox.Show(this,
                   ex.ToString(),
                   Resoures.ModuleResoures.GetAppResourceString("CaptionError"),
                   MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -866,7 +855,7 @@ namespace UrlDownLoader
       private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
       {
         var aboutFrm = new AboutBox.AboutDialog();
-        DialogResult res1 = aboutFrm.ShowDialog(this);
+        aboutFrm.ShowDialog(this);
       }
 
       /// <summary>
@@ -935,11 +924,10 @@ namespace UrlDownLoader
           }
           else
           {
-            // Read before Reset, then used to restart Browse after a cancel that Browse requested.
-            var operation = nextOperation;
             statusStripValues.Reset();
 
-            if (operation.Tag == WebTools.Operation.Tags.BrowseAll)
+            // Restarts Browse after a cancel that Browse requested.
+            if (nextOperation.Tag == WebTools.Operation.Tags.BrowseAll)
               Browse();
           };
         }
