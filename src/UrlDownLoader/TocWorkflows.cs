@@ -23,25 +23,22 @@ public static partial class WebTools
 		{
 			// A StackOverflowException gets a separate path from every other exception.
 			StackOverflowException overflow = error as StackOverflowException;
-			StackOverflowException caught;
 			if (overflow == null)
 			{
-				Exception ex = error;
 				// Cons puts the newest error at the head of the list. Errors added here therefore
 				// appear before errors recorded earlier, unlike the append in gd and gl.
-				statusStripValues.ListErrors = FSharpList<Tuple<string, string>>.Cons(new Tuple<string, string>("LoadTOC()", ex.ToString()), statusStripValues.ListErrors);
+				statusStripValues.ListErrors = FSharpList<Tuple<string, string>>.Cons(new Tuple<string, string>("LoadTOC()", error.ToString()), statusStripValues.ListErrors);
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 			else
 			{
-				caught = overflow;
 				// The status holder is checked for null only on this path. The branch above
 				// dereferences it without a check.
 				if (!LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<WebTools.StatusStripValues>(statusStripValues, null))
 				{
 					// This replaces ListErrors with a single-item list, so any errors recorded
 					// earlier in the run are dropped.
-					statusStripValues.ListErrors = FSharpList<Tuple<string, string>>.Cons(new Tuple<string, string>("LoadTOC()", caught.ToString()), FSharpList<Tuple<string, string>>.Empty);
+					statusStripValues.ListErrors = FSharpList<Tuple<string, string>>.Cons(new Tuple<string, string>("LoadTOC()", overflow.ToString()), FSharpList<Tuple<string, string>>.Empty);
 					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 				}
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -228,7 +225,6 @@ public static partial class WebTools
 			Tuple<string, FSharpList<Tuple<string, string>>> result = WebTools.GetDataToView(additionalLinks, folder, url, lang, autoReplaceUrls, hsFilesInFolder, hsFilesInSubfolder);
 			FSharpList<Tuple<string, string>> errors = result.Item2;
 			string localFile = result.Item1;
-			FSharpAsyncBuilder defaultAsyncBuilder = ExtraTopLevelOperators.DefaultAsyncBuilder;
 			FSharpAsync<Unit> logErrors;
 			// Both branches produce an empty async. The branch exists only so download errors are
 			// added to the shared list before the TOC step runs.
@@ -244,7 +240,7 @@ public static partial class WebTools
 				logErrors = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 			// The TOC step is delayed, so it starts only after the errors above are recorded.
-			return defaultAsyncBuilder.Combine<Unit>(logErrors, ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new WebTools.gc(statusStripValues, cancelltionSource, treeView, additionalLinks, folder, file, depthTocLevel, limitChildItems, hsFilesInFolder, localFile)));
+			return ExtraTopLevelOperators.DefaultAsyncBuilder.Combine<Unit>(logErrors, ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new WebTools.gc(statusStripValues, cancelltionSource, treeView, additionalLinks, folder, file, depthTocLevel, limitChildItems, hsFilesInFolder, localFile)));
 		}
 	}
 
@@ -347,20 +343,17 @@ public static partial class WebTools
 		public override FSharpAsync<Unit> Invoke(Exception error)
 		{
 			StackOverflowException overflow = error as StackOverflowException;
-			StackOverflowException caught;
 			if (overflow == null)
 			{
-				Exception ex = error;
-				statusStripValues.ListErrors = FSharpList<Tuple<string, string>>.Cons(new Tuple<string, string>("LoadAllChildNodes()", ex.ToString()), statusStripValues.ListErrors);
+				statusStripValues.ListErrors = FSharpList<Tuple<string, string>>.Cons(new Tuple<string, string>("LoadAllChildNodes()", error.ToString()), statusStripValues.ListErrors);
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 			else
 			{
-				caught = overflow;
 				if (!LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<WebTools.StatusStripValues>(statusStripValues, null))
 				{
 					// As in fy, this path replaces the whole error list with one entry.
-					statusStripValues.ListErrors = FSharpList<Tuple<string, string>>.Cons(new Tuple<string, string>("LoadAllChildNodes()", caught.ToString()), FSharpList<Tuple<string, string>>.Empty);
+					statusStripValues.ListErrors = FSharpList<Tuple<string, string>>.Cons(new Tuple<string, string>("LoadAllChildNodes()", overflow.ToString()), FSharpList<Tuple<string, string>>.Empty);
 					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 				}
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -530,7 +523,6 @@ public static partial class WebTools
 			Tuple<string, FSharpList<Tuple<string, string>>> result = WebTools.GetDataToView(additionalLinks, folder, url, lang, autoReplaceUrls, hsFilesInFolder, hsFilesInSubfolder);
 			FSharpList<Tuple<string, string>> errors = result.Item2;
 			string localFile = result.Item1;
-			FSharpAsyncBuilder defaultAsyncBuilder = ExtraTopLevelOperators.DefaultAsyncBuilder;
 			FSharpAsync<Unit> logErrors;
 			if (errors.Length > 0)
 			{
@@ -544,7 +536,7 @@ public static partial class WebTools
 				logErrors = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 			// The TOC step is delayed until after the error list is updated.
-			return defaultAsyncBuilder.Combine<Unit>(logErrors, ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new WebTools.gk(statusStripValues, cancelltionSource, treeView, additionalLinks, folder, depthTocLevel, limitChildItems, hsFilesInFolder, localFile)));
+			return ExtraTopLevelOperators.DefaultAsyncBuilder.Combine<Unit>(logErrors, ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new WebTools.gk(statusStripValues, cancelltionSource, treeView, additionalLinks, folder, depthTocLevel, limitChildItems, hsFilesInFolder, localFile)));
 		}
 	}
 
