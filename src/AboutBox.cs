@@ -41,14 +41,12 @@ public static partial class AboutBox
 					string Frmt = Resoures.ModuleResoures.AppResoures.GetString("AboutFrmt");
 		if (! ReferenceEquals(Frmt, null) && Frmt.Length > 0)
 		{
-					string s = this.AssemblyTitle;
-			this.Text = string.Format(Frmt, s);
+			this.Text = string.Format(Frmt, this.AssemblyTitle);
 		}
 					Frmt = Resoures.ModuleResoures.AppResoures.GetString("VersionFrmt");
 		if (! ReferenceEquals(Frmt, null) && Frmt.Length > 0)
 		{
-					string s = this.AssemblyVersion;
-			this.labelVersion.Text = string.Format(Frmt, s);
+			this.labelVersion.Text = string.Format(Frmt, this.AssemblyVersion);
 		}
 		}
 
@@ -146,13 +144,11 @@ public static partial class AboutBox
 					}
 				}
 				/// <summary>
-				/// Loads the logo from the resource named "app"; GetFileNameWithoutExtension leaves
-				/// that name unchanged.
+				/// Loads the logo from the resource named "app".
 				/// </summary>
 				public void ResetImage()
 				{
-					var Image = (System.Drawing.Bitmap)(Resoures.ModuleResoures.AppResoures.GetObject(System.IO.Path.GetFileNameWithoutExtension("app")));
-						this.logoPictureBox.Image = Image;
+					this.logoPictureBox.Image = (System.Drawing.Bitmap)(Resoures.ModuleResoures.AppResoures.GetObject("app"));
 				}
 	}
 }

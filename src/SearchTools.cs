@@ -108,8 +108,8 @@ public static class SearchTools
 						 {
 
 						 }
-						 string field = reader.GetName(i).ToString();
-						 string txt = string.Equals(value, null) ? "" : value.ToString().Trim();
+						 string field = reader.GetName(i);
+						 string txt = string.Equals(value, null) ? "" : value.Trim();
 						 dataList = FSharpList<Tuple<string, string>>.Cons(new Tuple<string,string>(field, txt), dataList);
 					 }
 

@@ -166,7 +166,7 @@ namespace UrlDownLoader
                         statusStripValues.StatusLabelValue = ModuleResoures.GetAppResourceString("StatusSearchData") + " - " + folder;
                         // Если список файлов пуст - взять все htm-файлы каталога:
                         if (hsFilesInFolder.Count == 0)
-                            hsFilesInFolder.UnionWith(Directory.GetFiles(folder, "*" + ".htm").Select(f => Path.GetFileName(f)));
+                            hsFilesInFolder.UnionWith(Directory.GetFiles(folder, "*.htm").Select(f => Path.GetFileName(f)));
 
                         await System.Threading.Tasks.Task.Run(() =>
                         {
